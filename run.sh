@@ -7,7 +7,7 @@ PORT=${PORT:-80}
 FCGI_PORT=${FCGI_PORT:-9000}
 
 build() {
-	for project in 001_WebSetUpComponent/example 002_tryGrid; do
+	for project in 001_WebSetUpComponent/example 002_tryGrid stubs/SqlServer; do
 		dotnet build -nologo -v q "$project"
 	done
 }
@@ -19,6 +19,8 @@ stop() {
 
 start() {
 	stop
+	mono stubs/SqlServer/bin/SqlServer.exe 1433 > /tmp/tryGrid-sql.log 2>&1 &
+	echo $! >> /tmp/tryGrid.pids
 	fastcgi-mono-server4 /applications=/tryGrid:"$ROOT/002_tryGrid" /socket=tcp:127.0.0.1:$FCGI_PORT > /tmp/tryGrid-site.log 2>&1 &
 	echo $! >> /tmp/tryGrid.pids
 	sed -e "s|@ROOT@|$ROOT|g; s|@PORT@|$PORT|g; s|@FCGI_PORT@|$FCGI_PORT|g" nginx.conf > /tmp/tryGrid-nginx.conf

@@ -121,6 +121,49 @@ def button_column_shows_a_button_with_each_value():
     assert re.findall(r'<input type="submit"[^>]*value="([^"]*)"', page) == ['TCL彩电', '联想电脑', '浪潮服务器']
 
 
+@test
+def datareader_lists_products_with_its_column_fix_ups():
+    page = Browser().get('dataReader.aspx')
+    grid = page[:page.index('MyUser1')]
+    heads = re.findall(r'<th[^>]*>([^<]*)</th>', grid)
+    assert heads == ['', 'ProductName', 'Discontinued', 'QuantityPerUnit', 'UnitPrice', 'UnitsInStock', 'UnitsOnOrder',
+                     'ReorderLevel'], heads
+    rows = body_rows(grid)
+    assert len(rows) == 20 and '<td>Chai</td><td data-f="myLogicValueFormatter" data-v="False">' in rows[0]
+    assert '<td>18.0000</td>' in rows[0] and 'Sir Rodney&#39;s Marmalade' in rows[19]
+
+
+@test
+def myuser_shows_the_shippers_sorted_in_the_browser():
+    page = Browser().get('dataReader.aspx')
+    shippers = body_rows(page[page.index('MyUser1'):])
+    assert [re.findall('<td>([^<]*)</td>', r)[1] for r in shippers] == ['Speedy Express', 'United Package', 'Federal Shipping']
+    assert 'onclick="sgSort(this,1)">CompanyName<' in page
+
+
+@test
+def datareader_sorts_on_the_server_both_ways_after_button5():
+    b = Browser()
+    b.get('dataReader.aspx')
+    page = b.post({'Button5': '服务器端排序'})
+    sort = re.search(r'__doPostBack\(&#39;SmartGrid1&#39;,&#39;(\d+)&#39;\)">UnitPrice<', page).group(1)
+    prices = lambda page: re.findall(r'<td>(\d+\.\d{4})</td>', page)
+    ascending = prices(b.post({'__EVENTTARGET': 'SmartGrid1', '__EVENTARGUMENT': sort}))
+    assert ascending[:2] == ['6.0000', '9.2000'] and len(ascending) == 20, ascending
+    assert prices(b.post({'__EVENTTARGET': 'SmartGrid1', '__EVENTARGUMENT': sort})) == ascending[::-1]
+    assert 'onclick="sgSort(this,4)">UnitPrice<' in b.post({'Button6': '浏览器端排序'})
+
+
+@test
+def datareader_reads_picked_rows_and_changes_selection_mode():
+    b = Browser()
+    b.get('dataReader.aspx')
+    page = b.post({'SmartGrid1$sel': ['0', '2'], 'Button1': '读取选中行'})
+    assert re.findall(r'name="SmartGrid1\$sel" value="(\d+)" checked', page) == ['0', '2']
+    assert 'class="sgsel"' not in b.post({'Button3': '不可选择'})
+    assert 'class="sgsel"' in b.post({'Button2': '多选'})
+
+
 if __name__ == '__main__':
     passed = failed = 0
     for t in tests:
