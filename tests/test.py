@@ -60,10 +60,12 @@ def body_rows(page):
 
 @test
 def setup_writes_shortcuts_and_opens_the_start_page():
-    home = tempfile.mkdtemp()
+    home, programs = tempfile.mkdtemp(), '/SmartGrid/SmartGrid Samples.url'
+    if os.path.exists(programs):
+        os.remove(programs)
     out = subprocess.run([os.path.join(ROOT, 'run.sh'), 'setup', 'tryGrid'], env=dict(os.environ, HOME=home),
                          capture_output=True, text=True, check=True).stdout
-    for shortcut in (home + '/Desktop/SmartGrid Samples.url', '/SmartGrid/SmartGrid Samples.url'):
+    for shortcut in (home + '/Desktop/SmartGrid Samples.url', programs):
         assert open(shortcut).read().split() == ['[InternetShortcut]', 'URL=http://localhost/tryGrid/'], shortcut
     assert 'IExplore.exe: http://localhost/tryGrid/index.htm' in out, out
 
