@@ -151,6 +151,20 @@ class SqlServer
 		Done(w, 2, 0);
 	}
 
+	/// <summary>The TYPE_INFO of a column: a nullable int, bigint, bit, money or float, else an nvarchar(4000).</summary>
+	static byte[] TypeInfo(TypeCode type)
+	{
+		switch(type)
+		{
+			case TypeCode.Int32: return new byte[] { 0x26, 4 };
+			case TypeCode.Int64: return new byte[] { 0x26, 8 };
+			case TypeCode.Boolean: return new byte[] { 0x68, 1 };
+			case TypeCode.Decimal: return new byte[] { 0x6E, 8 };
+			case TypeCode.Double: return new byte[] { 0x6D, 8 };
+			default: return new byte[] { 0xE7, 0x40, 0x1F, 0x09, 0x04, 0xD0, 0x00, 0x34 };
+		}
+	}
+
 	/// <summary>
 	/// Runs the batch and writes its first result: COLMETADATA, a ROW each and DONE. Columns come
 	/// back as int, bigint, bit, money, float or nvarchar, after their declared SQLite types.
@@ -175,15 +189,7 @@ class SqlServer
 						types[i] = Type.GetTypeCode(reader.GetFieldType(i));
 						w.Write(0);
 						w.Write((ushort)1);
-						switch(types[i])
-						{
-							case TypeCode.Int32: w.Write(new byte[] { 0x26, 4 }); break;
-							case TypeCode.Int64: w.Write(new byte[] { 0x26, 8 }); break;
-							case TypeCode.Boolean: w.Write(new byte[] { 0x68, 1 }); break;
-							case TypeCode.Decimal: w.Write(new byte[] { 0x6E, 8 }); break;
-							case TypeCode.Double: w.Write(new byte[] { 0x6D, 8 }); break;
-							default: w.Write(new byte[] { 0xE7, 0x40, 0x1F, 0x09, 0x04, 0xD0, 0x00, 0x34 }); break;
-						}
+						w.Write(TypeInfo(types[i]));
 						w.Write((byte)reader.GetName(i).Length);
 						w.Write(reader.GetName(i).ToCharArray());
 					}
@@ -194,26 +200,26 @@ class SqlServer
 						for(int i = 0; i < types.Length; i++)
 						{
 							object v = reader.GetValue(i);
-							bool isNull = v is DBNull;
-							switch(types[i])
+							byte[] info = TypeInfo(types[i]);
+							if(info[0] == 0xE7)
 							{
-								case TypeCode.Int32: w.Write((byte)(isNull ? 0 : 4)); if(!isNull) w.Write(Convert.ToInt32(v)); break;
-								case TypeCode.Int64: w.Write((byte)(isNull ? 0 : 8)); if(!isNull) w.Write(Convert.ToInt64(v)); break;
-								case TypeCode.Boolean: w.Write((byte)(isNull ? 0 : 1)); if(!isNull) w.Write(Convert.ToBoolean(v)); break;
-								case TypeCode.Double: w.Write((byte)(isNull ? 0 : 8)); if(!isNull) w.Write(Convert.ToDouble(v)); break;
+								byte[] text = v is DBNull ? null : Encoding.Unicode.GetBytes(Convert.ToString(v));
+								w.Write((ushort)(text == null ? 0xFFFF : text.Length));
+								w.Write(text ?? new byte[0]);
+								continue;
+							}
+							w.Write((byte)(v is DBNull ? 0 : info[1]));
+							switch(v is DBNull ? TypeCode.DBNull : types[i])
+							{
+								case TypeCode.Int32: w.Write(Convert.ToInt32(v)); break;
+								case TypeCode.Int64: w.Write(Convert.ToInt64(v)); break;
+								case TypeCode.Boolean: w.Write(Convert.ToBoolean(v)); break;
+								case TypeCode.Double: w.Write(Convert.ToDouble(v)); break;
 								case TypeCode.Decimal:
-									w.Write((byte)(isNull ? 0 : 8));
-									if(!isNull)
-									{
-										long money = (long)(Convert.ToDecimal(v) * 10000);
-										w.Write((int)(money >> 32));
-										w.Write((int)money);
-									}
-									break;
-								default:
-									byte[] text = isNull ? null : Encoding.Unicode.GetBytes(Convert.ToString(v));
-									w.Write((ushort)(isNull ? 0xFFFF : text.Length));
-									if(!isNull) w.Write(text);
+									// money: the amount in ten-thousandths, high half first.
+									long money = (long)(Convert.ToDecimal(v) * 10000);
+									w.Write((int)(money >> 32));
+									w.Write((int)money);
 									break;
 							}
 						}
