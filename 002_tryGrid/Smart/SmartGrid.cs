@@ -171,9 +171,15 @@ namespace Smart.Web.UI.WebControls
 			return (v < 0 ? "负" : "") + s;
 		}
 
+		/// <summary>The frozen columns, then the others: the order of the cells in a row.</summary>
+		List<SmartGridColumn> AllColumns()
+		{
+			return FrozenColumns.Concat(Columns).ToList();
+		}
+
 		List<SmartGridColumn> VisibleColumns()
 		{
-			return FrozenColumns.Concat(Columns).Where(c => c.Visible).ToList();
+			return AllColumns().Where(c => c.Visible).ToList();
 		}
 
 		bool Editable(SmartGridColumn col)
@@ -205,7 +211,7 @@ namespace Smart.Web.UI.WebControls
 			}
 			if(changed)
 			{
-				foreach(SmartGridColumn col in FrozenColumns.Concat(Columns).Where(c => c.Expression != null))
+				foreach(SmartGridColumn col in AllColumns().Where(c => c.Expression != null))
 				{
 					Set(row, col.ColumnName, Convert.ToString(Cell(row, col), CultureInfo.InvariantCulture));
 				}
@@ -315,7 +321,7 @@ namespace Smart.Web.UI.WebControls
 			}
 			else if(ColumnSort != null)
 			{
-				ColumnSort(this, new SmartGridSortEventArgs(FrozenColumns.Concat(Columns).ElementAt(int.Parse(eventArgument))));
+				ColumnSort(this, new SmartGridSortEventArgs(AllColumns()[int.Parse(eventArgument)]));
 			}
 		}
 
@@ -337,7 +343,7 @@ namespace Smart.Web.UI.WebControls
 
 		protected override void RenderContents(HtmlTextWriter w)
 		{
-			List<SmartGridColumn> all = FrozenColumns.Concat(Columns).ToList(), cols = VisibleColumns();
+			List<SmartGridColumn> all = AllColumns(), cols = VisibleColumns();
 			List<DataRow> rows = table == null ? new List<DataRow>() : table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted).ToList();
 			bool select = SelectionMode != SelectionMode.None, delete = !ReadOnly && AllowDelete;
 			int lead = (RowHeaderVisible ? 1 : 0) + (select ? 1 : 0) + (delete ? 1 : 0);
