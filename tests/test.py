@@ -143,8 +143,14 @@ def myuser_shows_the_shippers_sorted_in_the_browser():
     assert 'onclick="sgSort(this,1)">CompanyName<' in page
 
 
+def sql_connections():
+    """The open connections that the SQL Server stand-in has accepted on port 1433."""
+    return sum(1 for line in open('/proc/net/tcp') if line.split()[1].endswith(':0599') and line.split()[3] == '01')
+
+
 @test
 def datareader_sorts_on_the_server_both_ways_after_button5():
+    open_before = max(sql_connections(), 1)
     b = Browser()
     b.get('dataReader.aspx')
     page = b.post({'Button5': '服务器端排序'})
@@ -154,6 +160,7 @@ def datareader_sorts_on_the_server_both_ways_after_button5():
     assert ascending[:2] == ['6.0000', '9.2000'] and len(ascending) == 20, ascending
     assert prices(b.post({'__EVENTTARGET': 'SmartGrid1', '__EVENTARGUMENT': sort})) == ascending[::-1]
     assert 'onclick="sgSort(this,4)">UnitPrice<' in b.post({'Button6': '浏览器端排序'})
+    assert sql_connections() <= open_before, 'the page, MyUser and each sort close their connections'
 
 
 @test

@@ -32,6 +32,8 @@ namespace tryGrid
 				// The reader is handed to the grid while the connection is still open, because the
 				// grid reads the rows from it.
 				SmartGrid1.DataSource=dr;
+				dr.Close();
+				this.sqlConnection1.Close();
 				SmartGrid1.AllowSorting=true;
 				SmartGrid1.SortOption=Smart.Web.UI.WebControls.SortOption.Client;
 			}

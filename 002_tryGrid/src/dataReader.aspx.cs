@@ -40,6 +40,8 @@ namespace tryGrid
 				sqlCommand1.CommandText="select  * from products where productID<21";
 				System.Data.SqlClient.SqlDataReader dr=sqlCommand1.ExecuteReader();
 				SmartGrid1.DataSource=dr;
+				dr.Close();
+				this.sqlConnection1.Close();
 			}
             // These settings are applied on every request. Button clicks fire after Load, so a
             // click can still change SelectionMode or SortOption for that response.
@@ -172,6 +174,8 @@ namespace tryGrid
 				sqlCommand1.CommandText="select  * from products where productID<21 order by "+QuoteIdentifier(col.ColumnName)+" DESC";
 				SqlDataReader dr2=sqlCommand1.ExecuteReader();
 				SmartGrid1.DataSource=dr2;
+				dr2.Close();
+				this.sqlConnection1.Close();
 			}
 			else
 			{
@@ -180,6 +184,8 @@ namespace tryGrid
 				sqlCommand1.CommandText="select  * from products where productID<21 order by "+QuoteIdentifier(col.ColumnName)+" ASC";
 				SqlDataReader dr2=sqlCommand1.ExecuteReader();
 				SmartGrid1.DataSource=dr2;
+				dr2.Close();
+				this.sqlConnection1.Close();
 			}
 		}
 
