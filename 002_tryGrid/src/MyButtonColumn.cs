@@ -39,8 +39,9 @@ public override Control ControlEditor {
     public override void Render(HtmlTextWriter writer) {
         Button b = ControlEditor as Button;
                         
-        // The same Button renders every cell, so a null Value leaves the previous cell's text in
-        // place.
+        // The same Button renders every cell, so its text is cleared first: a null Value shows
+        // an empty button, not the previous cell's text.
+        b.Text = "";
         if(Value != null) {
             b.Text = Value.ToString();            
         }
