@@ -7,7 +7,7 @@ PORT=${PORT:-80}
 FCGI_PORT=${FCGI_PORT:-9000}
 
 build() {
-	for project in 001_WebSetUpComponent/example 002_tryGrid stubs/SqlServer; do
+	for project in WebSetUpComponent/example tryGrid stubs/SqlServer; do
 		dotnet build -nologo -v q "$project"
 	done
 }
@@ -21,7 +21,7 @@ start() {
 	stop
 	mono stubs/SqlServer/bin/SqlServer.exe 1433 > /tmp/tryGrid-sql.log 2>&1 &
 	echo $! >> /tmp/tryGrid.pids
-	fastcgi-mono-server4 /applications=/tryGrid:"$ROOT/002_tryGrid" /socket=tcp:127.0.0.1:$FCGI_PORT > /tmp/tryGrid-site.log 2>&1 &
+	fastcgi-mono-server4 /applications=/tryGrid:"$ROOT/tryGrid" /socket=tcp:127.0.0.1:$FCGI_PORT > /tmp/tryGrid-site.log 2>&1 &
 	echo $! >> /tmp/tryGrid.pids
 	sed -e "s|@ROOT@|$ROOT|g; s|@PORT@|$PORT|g; s|@FCGI_PORT@|$FCGI_PORT|g" nginx.conf > /tmp/tryGrid-nginx.conf
 	nginx -c /tmp/tryGrid-nginx.conf
@@ -41,6 +41,6 @@ case "$1" in
 	setup)
 		build
 		mkdir -p "$HOME/Desktop"
-		MONO_IOMAP=all PATH="$ROOT/stubs:$PATH" mono 001_WebSetUpComponent/example/bin/SetUpExample.exe "/VDIR=${2:-tryGrid}" ;;
+		MONO_IOMAP=all PATH="$ROOT/stubs:$PATH" mono WebSetUpComponent/example/bin/SetUpExample.exe "/VDIR=${2:-tryGrid}" ;;
 	*) echo "usage: $0 build|start|stop|test|setup [VDIR]" >&2; exit 2 ;;
 esac
