@@ -78,7 +78,7 @@ namespace tryGrid
 				// valueColumn='unitID' makes the selected item's value go into the hidden unit ID
 				// column, so item values 0, 1 and 2 are stored there.
 				col.ExtendedProperties="<?xml version='1.0'?><Info valueColumn='unitID'/>";
-				DropDownList dp=(((DropDownListColumn)col).ControlEditor as DropDownList);
+				DropDownList dp=col.ControlEditor as DropDownList;
 				dp.Items.Add(new ListItem("条","0"));
 				dp.Items.Add(new ListItem("套","1"));
 				dp.Items.Add(new ListItem("台","2"));
@@ -210,8 +210,8 @@ this.DataGrid1.MultirowHeaderXml=doc.DocumentElement.OuterXml;
 			XmlNodeList addedRows=rootElement.SelectNodes("*[@RowState='Added']");
 			XmlNodeList deletedRows=rootElement.SelectNodes("*[@RowState='Deleted']");
 			XmlNodeList unchangedRows=rootElement.SelectNodes("*[@RowState='Unchanged']");
-			XmlNodeList ad=DataGrid1.ClientSelected;
-			int n=ad.Count;
+			XmlNodeList selectedRows=DataGrid1.ClientSelected;
+			int n=selectedRows.Count;
 		}
 	}
 }

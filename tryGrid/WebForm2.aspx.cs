@@ -35,8 +35,6 @@ namespace tryGrid{
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			Smart.Web.UI.WebControls.SmartGridColumn col=new Smart.Web.UI.WebControls.SmartGridColumn();
-			
-			col=new Smart.Web.UI.WebControls.SmartGridColumn();
 			// The id column is hidden but still bound, so each row keeps its key without showing
 			// it.
 			col.HeaderText="id";
@@ -106,7 +104,6 @@ namespace tryGrid{
 			
 			DataGrid1.TotalRowVisible=true;
 			System.Xml.XmlDocument data=new System.Xml.XmlDocument();
-			data=new System.Xml.XmlDocument();
 			
 			// Each row element is one grid row, and its attributes are matched to columns by
 			// ColumnName. The k attribute has no column, so it is not shown. The no value XS908

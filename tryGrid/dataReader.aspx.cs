@@ -101,8 +101,7 @@ namespace tryGrid
 		/// </summary>
 		private void SmartGrid1_ColumnsAutoCreated(object sender, EventArgs e)
 		{
-			Smart.Web.UI.WebControls.SmartGridColumn oCol=null;
-			oCol=SmartGrid1.Columns.FromColumnName("ProductID");
+			Smart.Web.UI.WebControls.SmartGridColumn oCol=SmartGrid1.Columns.FromColumnName("ProductID");
 			oCol.Visible=false;
 			oCol=SmartGrid1.Columns.FromColumnName("SupplierID");
 			oCol.Visible=false;
